@@ -63,11 +63,11 @@ namespace nortafen
 
 			if ( txtRegisterFile.TextLength == 0 )
 			{
-				txtRegisterFile.Text = startupPath + "\\register.xml";
+				txtRegisterFile.Text = Path.Combine(startupPath, "register.xml");
 			}
 			if ( txtInstallLog.TextLength == 0 )
 			{
-				txtInstallLog.Text  = startupPath + "\\event_management_install_log.txt";
+				txtInstallLog.Text  = Path.Combine(startupPath, "event_management_install_log.txt");
 			}
 			if ( txtOrgName.TextLength == 0 )
 			{
@@ -950,7 +950,7 @@ namespace nortafen
 
 			od1.InitialDirectory = startupPath;
             od1.Filter = rm.GetString("msgXmlFiles") + " (*.xml)|*.xml|" + rm.GetString("msgAllFiles") + " (*.*)|*.*";
-			od1.FileName = startupPath + "\\register.xml";
+			od1.FileName = Path.Combine(startupPath, "register.xml");
 			od1.FilterIndex = 1;
 			od1.RestoreDirectory = true;
 			od1.ShowDialog();
@@ -978,8 +978,8 @@ namespace nortafen
 		{
 			string startupPath = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
 
-			txtInstallLog.Text = startupPath + "\\event_management_install_log.txt";
-			txtRegisterFile.Text = startupPath + "\\register.xml";
+			txtInstallLog.Text = Path.Combine(startupPath, "event_management_install_log.txt");
+			txtRegisterFile.Text = Path.Combine(startupPath, "register.xml");
 		}
 
 	}

@@ -46,7 +46,8 @@ namespace Microsoft.Crm.SdkTypeProxy
             UnregisterSolutionRequest unregister = request as UnregisterSolutionRequest;
             if (unregister != null)
             {
-                if (!(entities.ContainsKey(unregister.PluginAssemblyId) && entities[unregister.PluginAssemblyId] is pluginassembly))
+                BusinessEntity assembly;
+                if (!entities.TryGetValue(unregister.PluginAssemblyId, out assembly) || !(assembly is pluginassembly))
                     throw Refuse("No plug-in assembly has the id " + unregister.PluginAssemblyId);
                 entities.Remove(unregister.PluginAssemblyId);
                 steps.Remove(unregister.PluginAssemblyId);

@@ -835,16 +835,16 @@ namespace nortafen
                             (RegisterSolutionResponse)_crmService.Execute(sreq);
 
                         // Register the workflow types last
-                        foreach (plugintype step in workflowtypes)
+                        foreach (plugintype workflowtype in workflowtypes)
                         {
-                            step.pluginassemblyid = new Lookup();
-                            step.pluginassemblyid.type = EntityName.pluginassembly.ToString();
-                            step.pluginassemblyid.Value = sres.PluginAssemblyId;
+                            workflowtype.pluginassemblyid = new Lookup();
+                            workflowtype.pluginassemblyid.type = EntityName.pluginassembly.ToString();
+                            workflowtype.pluginassemblyid.Value = sres.PluginAssemblyId;
 
-                            step.isworkflowactivity = new CrmBoolean();
-                            step.isworkflowactivity.Value = true;
+                            workflowtype.isworkflowactivity = new CrmBoolean();
+                            workflowtype.isworkflowactivity.Value = true;
 
-                            _crmService.Create(step);
+                            _crmService.Create(workflowtype);
                         }
                     }
                 }

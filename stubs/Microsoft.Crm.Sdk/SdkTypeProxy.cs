@@ -106,8 +106,4 @@ namespace Microsoft.Crm.SdkTypeProxy
     {
         public string ParameterXml { get; set; }
     }
-
-    public class PublishXmlResponse : Response
-    {
-    }
 }

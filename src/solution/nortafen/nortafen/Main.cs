@@ -46,7 +46,7 @@ namespace nortafen
             if( thisDoc.HasChildNodes )
             {
                 XmlNode node = thisDoc.FirstChild;
-                strReturn = node.InnerText.ToString();
+                strReturn = node.InnerText;
                 intCountry = Convert.ToInt32( strReturn );
                 CultureInfo newCulture = new CultureInfo( intCountry );
                 Thread.CurrentThread.CurrentCulture = newCulture;
@@ -501,7 +501,7 @@ namespace nortafen
 				//publish it!
 				PublishXmlRequest publish = new PublishXmlRequest();
 				publish.ParameterXml = sb.ToString();
-				PublishXmlResponse publishResp = (PublishXmlResponse)_crmService.Execute(publish);
+				_crmService.Execute(publish);
 			}
 			catch( SoapException so )
 			{
@@ -954,8 +954,7 @@ namespace nortafen
 			od1.FilterIndex = 1;
 			od1.RestoreDirectory = true;
 			od1.ShowDialog();
-			string filename = od1.FileName;
-			txtRegisterFile.Text = filename;
+			txtRegisterFile.Text = od1.FileName;
 		}
 
 		private void btnSelectLogFile_Click(object sender, EventArgs e)
@@ -970,8 +969,7 @@ namespace nortafen
 			od1.FilterIndex = 1;
 			od1.RestoreDirectory = true;
 			od1.ShowDialog();
-			string filename = od1.FileName;
-			txtInstallLog.Text = filename;
+			txtInstallLog.Text = od1.FileName;
 		}
 
 		private void Main_Load(object sender, EventArgs e)

@@ -158,7 +158,7 @@ namespace nortafen
 
 			log.Write(System.DateTime.Now.ToString() + " " + rm.GetString("msgComplete"));
 			stripStatusLabel.Text = rm.GetString("msgComplete");
-			stripProgressBar.Value = 180;
+			stripProgressBar.Value = stripProgressBar.Maximum;
 			this.Refresh();
 
         }

@@ -416,27 +416,27 @@ namespace nortafen
 
 
 					XmlNode existingCustomizationsRootNode = existingCustomizationsDoc.DocumentElement.SelectSingleNode("Entities/Entity/FormXml");
-					XmlNode existingContactMainFormNode = existingCustomizationsRootNode.SelectSingleNode("forms/entity/form[@type='main']");
+					XmlNode existingMainFormNode = existingCustomizationsRootNode.SelectSingleNode("forms/entity/form[@type='main']");
 
-					XmlNode importedAccountEntityNode = customizationsDoc.DocumentElement.SelectSingleNode(string.Format("Entities/Entity[FormXml[forms[entity[@name='{0}']]]]",entity));
-					XmlNode importedContactRootFormNode = customizationsDoc.DocumentElement.SelectSingleNode(string.Format("Entities/Entity/FormXml[forms[entity[@name='{0}']]]",entity));
-					XmlNode importedContactMainFormNode = importedContactRootFormNode.SelectSingleNode("forms/entity/form[@type='main']");
+					XmlNode importedEntityNode = customizationsDoc.DocumentElement.SelectSingleNode(string.Format("Entities/Entity[FormXml[forms[entity[@name='{0}']]]]",entity));
+					XmlNode importedRootFormNode = customizationsDoc.DocumentElement.SelectSingleNode(string.Format("Entities/Entity/FormXml[forms[entity[@name='{0}']]]",entity));
+					XmlNode importedMainFormNode = importedRootFormNode.SelectSingleNode("forms/entity/form[@type='main']");
 
-					XmlNode existingContactEntityAttributesNode = existingCustomizationsDoc.DocumentElement.SelectSingleNode("Entities/Entity/EntityInfo/entity/attributes");
-					XmlNode importedContactEntityAttributesNode = importedAccountEntityNode.SelectSingleNode("EntityInfo/entity/attributes");
+					XmlNode existingEntityAttributesNode = existingCustomizationsDoc.DocumentElement.SelectSingleNode("Entities/Entity/EntityInfo/entity/attributes");
+					XmlNode importedEntityAttributesNode = importedEntityNode.SelectSingleNode("EntityInfo/entity/attributes");
 
 					//copy the new elronex_ attributes from the new customizations xml to the existing one with a bunch of append calls
-					AppendAttributesToXml(existingCustomizationsDoc, existingContactEntityAttributesNode,
-											RetrieveELRONEXAttributes(importedContactEntityAttributesNode), log);
+					AppendAttributesToXml(existingCustomizationsDoc, existingEntityAttributesNode,
+											RetrieveELRONEXAttributes(importedEntityAttributesNode), log);
 
 					if ( entity == (EntityName.contact).ToString() )
 					{	
 						// Workaround because CRM 3.0 doesn't support all the elements on imports/exports
 						// Binary fields are a pain and the section ID attribute is not exported either. 
-						ImportIndividualField(existingCustomizationsDoc, existingContactMainFormNode,
-                                                importedContactMainFormNode, "elronex_event_managementsaccesslevel", log);
-						CopyOnChangeEvent(existingCustomizationsDoc, existingContactMainFormNode,
-												importedContactMainFormNode, "elronex_event_managementsaccesslevel", log);
+						ImportIndividualField(existingCustomizationsDoc, existingMainFormNode,
+                                                importedMainFormNode, "elronex_event_managementsaccesslevel", log);
+						CopyOnChangeEvent(existingCustomizationsDoc, existingMainFormNode,
+												importedMainFormNode, "elronex_event_managementsaccesslevel", log);
 					}
 					
 					//import
